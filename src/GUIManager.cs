@@ -14,7 +14,7 @@ public class GUIManager : MonoBehaviour
 	internal GUIText gameText;
 	//Texture to display in a large notification display.
 	private Texture2D imageNotificationTexture;
-	public Texture2D[] imageNotificationTextures = new Texture2D[11];
+	public Texture2D[] imageNotificationTextures = new Texture2D[13];
 	//Color of display.
 	private Color inColor;
 	//Speed of display notification fading.
@@ -161,6 +161,7 @@ public class GUIManager : MonoBehaviour
 				manager.redTotalSlides = 0;
 				manager.redTotalSkips = 0;
 				matchLength = 0;
+				lastTeam = 0;
 				GameObject.FindGameObjectWithTag("BackgroundCamera").camera.backgroundColor = Color.white;
 				informationText.text = "Orpheus Order\nSPuzzle";
 				showMenuGUI = true;
@@ -245,8 +246,7 @@ public class GUIManager : MonoBehaviour
 	{
 		drawImageNotification = true;
 		inColor = new Color(1, 1, 1, 1);
-		// notificationNumber must be a valid index into imageNotificationTextures, or this throws
-		// IndexOutOfRangeException.
+		// Manager shows notifications 0 to 12, each with its own slot in imageNotificationTextures.
 		imageNotificationTexture = imageNotificationTextures[notificationNumber];
 		// The banner stays fully opaque for one second before Update starts fading it.
 		yield return new WaitForSeconds(1);

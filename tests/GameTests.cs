@@ -201,4 +201,35 @@ public class GameTests
 		Manager().SendMessage("SetupGame", 0);
 		Assert.DoesNotContain("Loading", Frames(0.5f));
 	}
+
+	[Fact]
+	public void RedSkipAndRedWinShowTheirBanners()
+	{
+		Match(1);
+		Assert.Contains("Image: Banner 11 (white)", Rpc("UpdateSkip"));
+		Rpc("UpdateSlide", 1, 3);
+		string screen = Rpc("UpdateSlide", 3, 3);
+		Assert.Contains("You Lose", screen);
+		Assert.Contains("| Won with move from (3.0, 6.0) to (3.0, 3.0)\n", screen);
+		Assert.Contains("Image: Banner 12 (white)", screen);
+	}
+
+	[Fact]
+	public void AfterRedWinsRedsAverageInTheNextMatchStartsFromItsFirstTurn()
+	{
+		Match(1);
+		Do("key space");
+		Rpc("UpdateSlide", 1, 3);
+		Do("key space");
+		Rpc("UpdateSlide", 3, 3);
+		Do("click Menu");
+		UnityEngine.Random.seed = 1;
+		Manager().SendMessage("OnPlayerConnected", new NetworkPlayer());
+		Frames(1);
+		Do("key space");
+		string screen = Frames(4 - 2 * Dt);
+		Assert.Contains("Current Turn: 004.00\n  Average Turn: 0\n", screen.Split("== Red")[1]);
+		screen = Rpc("UpdateSkip");
+		Assert.Contains("Current Turn: 000.00\n  Average Turn: 4\n", screen.Split("== Red")[1]);
+	}
 }
