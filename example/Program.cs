@@ -108,7 +108,7 @@ public static class Program
 			bool due = !shown && ++frames >= 2 && now >= waitUntil;
 			if(arrived || due)
 			{
-				Console.Write("----- " + now.ToString("F2", CultureInfo.InvariantCulture) + " s -----\n" + Engine.screen);
+				Console.Write(Engine.screen + "----- " + now.ToString("F2", CultureInfo.InvariantCulture) + " s -----\n");
 			}
 			if(!shown && !due)
 			{

@@ -5,7 +5,7 @@ using Xunit;
 //The engine's state is static: the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class GameTests
+public class GameTests : System.IDisposable
 {
 	//Exact in binary, so turn times add up without rounding.
 	private const float Dt = 1f / 16;
@@ -14,9 +14,14 @@ public class GameTests
 
 	private static string Start(bool singlePlayer)
 	{
-		Engine.Reset();
 		Program.BuildScene(singlePlayer);
 		return Frames(Dt);
+	}
+
+	//Clears the scene and stops the network, for the next test.
+	public void Dispose()
+	{
+		Engine.Reset();
 	}
 
 	private static string Frames(float seconds)
@@ -200,6 +205,21 @@ public class GameTests
 		Assert.Contains("Image: Loading 3", Frames(0.25f));
 		Manager().SendMessage("SetupGame", 0);
 		Assert.DoesNotContain("Loading", Frames(0.5f));
+	}
+
+	[Fact]
+	public void ConnectingToNobodyFailsAndAnEmptyAddressIsAnError()
+	{
+		Start(false);
+		Do("click Connect", "type 127.0.0.1", "click Connect");
+		for(int i = 0; i < 500 && !Engine.screen.Contains("Failed"); i++)
+		{
+			System.Threading.Thread.Sleep(10);
+			Frames(Dt);
+		}
+		Assert.EndsWith("Connection\nFailed\nText field: 127.0.0.1\n[ Connect ]\n[ Back ]\n", Engine.screen);
+		string screen = Do("type", "click Connect");
+		Assert.EndsWith("\nAn error occured\nPlease restart\n", screen);
 	}
 
 	[Fact]
