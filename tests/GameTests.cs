@@ -44,11 +44,10 @@ public class GameTests : System.IDisposable
 		return Engine.screen;
 	}
 
-	//A host's match with nobody on the other end; the seed draws the teams (1: blue, 0: red).
-	private static string Match(int seed)
+	//The host's side of a match with nobody on the other end; the seed makes the draw give the host blue.
+	private static string HostAsBlue()
 	{
-		Start(false);
-		UnityEngine.Random.seed = seed;
+		UnityEngine.Random.seed = 1;
 		Manager().SendMessage("OnPlayerConnected", new NetworkPlayer());
 		return Frames(Dt);
 	}
@@ -153,7 +152,8 @@ public class GameTests : System.IDisposable
 	[Fact]
 	public void StatisticsShowCountersTimesAveragesAndTheLog()
 	{
-		Match(1);
+		Start(false);
+		HostAsBlue();
 		string screen = Frames(2 - Dt);
 		Assert.Contains("Match Length: 002.00\n  Current Turn: 002.00\n  Average Turn: 0\n", screen);
 		screen = Do("key Spacebar");
@@ -225,7 +225,8 @@ public class GameTests : System.IDisposable
 	[Fact]
 	public void RedSkipAndRedWinShowTheirBanners()
 	{
-		Match(1);
+		Start(false);
+		HostAsBlue();
 		Assert.Contains("Image: Banner 11 (white)", Rpc("UpdateSkip"));
 		Rpc("UpdateSlide", 1, 3);
 		string screen = Rpc("UpdateSlide", 3, 3);
@@ -237,14 +238,14 @@ public class GameTests : System.IDisposable
 	[Fact]
 	public void AfterRedWinsRedsAverageInTheNextMatchStartsFromItsFirstTurn()
 	{
-		Match(1);
+		Start(false);
+		HostAsBlue();
 		Do("key space");
 		Rpc("UpdateSlide", 1, 3);
 		Do("key space");
 		Rpc("UpdateSlide", 3, 3);
 		Do("click Menu");
-		UnityEngine.Random.seed = 1;
-		Manager().SendMessage("OnPlayerConnected", new NetworkPlayer());
+		HostAsBlue();
 		Frames(1);
 		Do("key space");
 		string screen = Frames(4 - 2 * Dt);
