@@ -164,7 +164,7 @@ namespace UnityEngine
 			object[] args = Array.ConvertAll(words[1..], word => (object)int.Parse(word));
 			foreach(MonoBehaviour behaviour in Engine.Behaviours())
 			{
-				MethodInfo method = behaviour.GetType().GetMethod(words[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				MethodInfo method = behaviour.Method(words[0]);
 				if(behaviour.networkView != null && method != null && method.IsDefined(typeof(RPCAttribute)))
 				{
 					behaviour.Call(words[0], args);

@@ -162,10 +162,16 @@ namespace UnityEngine
 			Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
 		}
 
+		//The script's method of that name, whether private or not.
+		internal MethodInfo Method(string methodName)
+		{
+			return GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		}
+
 		//Calls a method by name as the engine does; an exception in it is logged and play goes on.
 		internal object Call(string methodName, params object[] args)
 		{
-			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo method = Method(methodName);
 			if(method == null)
 			{
 				return null;
