@@ -51,7 +51,7 @@ public class Manager : MonoBehaviour
 	{
 		if(!singlePlayer)
 		{
-			Network.InitializeServer(2,25565,false );	
+			Network.InitializeServer(1,25565,false );	
 			guimanager.informationText.text = "Waiting for\nConnections";
 			loadingImage.showLoadingImages = true;
 			loadingImage.InvokeRepeating("LoadingImages", 0.25F, 0.25F);

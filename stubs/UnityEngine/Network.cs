@@ -51,17 +51,18 @@ namespace UnityEngine
 				listener = null;
 				return NetworkConnectionError.CannotListen;
 			}
-			Accept(listener);
+			Accept(listener, connections);
 			return NetworkConnectionError.NoError;
 		}
 
-		private static void Accept(TcpListener server)
+		//Takes players until the server is full, then stops listening, so that the next one fails to connect.
+		private static void Accept(TcpListener server, int connections)
 		{
 			Task.Run(() =>
 			{
 				try
 				{
-					while(true)
+					for(int accepted = 0; accepted < connections; accepted++)
 					{
 						TcpClient client = server.AcceptTcpClient();
 						events.Enqueue(() =>
@@ -70,6 +71,7 @@ namespace UnityEngine
 							Broadcast("OnPlayerConnected", new NetworkPlayer());
 						});
 					}
+					server.Stop();
 				}
 				catch(Exception)
 				{
