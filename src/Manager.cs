@@ -96,7 +96,6 @@ public class Manager : MonoBehaviour
 		NetworkConnectionError error;
 		error = Network.Connect(hostIP, 25565);
 		guimanager.showMenuGUI = false;
-		playing = true;
 
 		if(error != NetworkConnectionError.NoError)
 		{
@@ -332,6 +331,7 @@ public class Manager : MonoBehaviour
 			GameObject.FindGameObjectWithTag("BackgroundCamera").camera.backgroundColor = Color.red;
 		}
 		teamToMove = 0;		
+		playing = true;
 	}
 	
 	
