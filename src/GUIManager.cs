@@ -220,8 +220,8 @@ public class GUIManager : MonoBehaviour
 		GUI.Label(new Rect(10, 220, 170, 40), "Average Turn: " + redAverage);
 			
 		GUILayout.BeginVertical();
-			GUILayout.Space(300);	
-			redScrollPosition = GUILayout.BeginScrollView(redScrollPosition, GUILayout.Width(185), GUILayout.Height(375));
+			GUILayout.Space(270);	
+			redScrollPosition = GUILayout.BeginScrollView(redScrollPosition, GUILayout.Width(185), GUILayout.Height(300));
 			foreach(string move in redMoves)
 			{
 				GUILayout.Label(move);		
@@ -245,6 +245,9 @@ public class GUIManager : MonoBehaviour
 	private IEnumerator DisplayImageNotification(int notificationNumber)
 	{
 		drawImageNotification = true;
+		// A banner that comes while the one before it fades ends that fade, so it is held for its own second.
+		lerpImage = false;
+		moveVelocity = 0;
 		inColor = new Color(1, 1, 1, 1);
 		// Manager shows notifications 0 to 12, each with its own slot in imageNotificationTextures.
 		imageNotificationTexture = imageNotificationTextures[notificationNumber];
