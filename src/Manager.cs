@@ -146,14 +146,14 @@ public class Manager : MonoBehaviour
 		parent.tag = "Grid";
 		parent.transform.position = new Vector3(0,0,0);
 		int i = 0;
-		for(int e = 0; e < 7; e++)
+		for(int y = 0; y < 7; y++)
 		{
-			for(int f = 0; f < 7; f++)
+			for(int x = 0; x < 7; x++)
 			{			
 				GameObject g = GameObject.CreatePrimitive(PrimitiveType.Cube);
 				g.transform.localScale = new Vector3(0.1f, 1f, 0.1f);
-				g.transform.position = new Vector3(f, 0, e);
-				if(f == 3 && e == 3)
+				g.transform.position = new Vector3(x, 0, y);
+				if(x == 3 && y == 3)
 				{
 					g.renderer.material.mainTexture = goalTexture;
 					g.name = "Goal";
@@ -373,14 +373,14 @@ public class Manager : MonoBehaviour
 
 				break;
 			case 2:
-				movestr = opponentPlace.ToString() + " to (" + opponentPlace.x.ToString() + ".0, " + ((int)opponentPlace.y+1).ToString() + ".0)";
+				movestr = opponentPlace.ToString() + " to (" + opponentPlace.x.ToString() + ".0, " + (opponentPlace.y + 1).ToString() + ".0)";
 				movementGrid[(int)opponentPlace.x, (int)opponentPlace.y].renderer.material.mainTexture = moveObjectNeutralTexture;
 				movementGrid[(int)opponentPlace.x, (int)opponentPlace.y+1].renderer.material.mainTexture = moveObjectOpponentTeamTexture;
 				opponentPlace = new Vector2(opponentPlace.x, opponentPlace.y+1);
 
 				break;
 			case 3:
-				movestr = opponentPlace.ToString()+ " to (" + opponentPlace.x.ToString() + ".0, " + ((int)opponentPlace.y-1).ToString() + ".0)";
+				movestr = opponentPlace.ToString()+ " to (" + opponentPlace.x.ToString() + ".0, " + (opponentPlace.y - 1).ToString() + ".0)";
 				movementGrid[(int)opponentPlace.x, (int)opponentPlace.y].renderer.material.mainTexture = moveObjectNeutralTexture;
 				movementGrid[(int)opponentPlace.x, (int)opponentPlace.y-1].renderer.material.mainTexture = moveObjectOpponentTeamTexture;
 				opponentPlace = new Vector2(opponentPlace.x, opponentPlace.y-1);
@@ -423,7 +423,7 @@ public class Manager : MonoBehaviour
 				movestr = opponentPlace.ToString() + " to (0.0, " + opponentPlace.y.ToString() + ".0)";
 				squares[(int)opponentPlace.x,(int)opponentPlace.y] = false;
 				movementGrid[(int)opponentPlace.x, (int)opponentPlace.y].transform.position = new Vector3(0,-0.44f,opponentPlace.y);
-				movementGrid[(int)0, (int)opponentPlace.y] = movementGrid[(int)opponentPlace.x, (int)opponentPlace.y];
+				movementGrid[0, (int)opponentPlace.y] = movementGrid[(int)opponentPlace.x, (int)opponentPlace.y];
 				movementGrid[(int)opponentPlace.x, (int)opponentPlace.y] = null;	
 				opponentPlace = new Vector2(0,opponentPlace.y);
 				squares[0,(int)opponentPlace.y] = true;
