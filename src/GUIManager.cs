@@ -139,9 +139,9 @@ public class GUIManager : MonoBehaviour
 				// until then.
 				Destroy (GameObject.FindGameObjectWithTag("Grid"));
 				GameObject[] movableObjects = GameObject.FindGameObjectsWithTag("Movable");
-				foreach (GameObject temp in movableObjects)
+				foreach (GameObject movable in movableObjects)
 				{
-					Destroy(temp);
+					Destroy(movable);
 				}
 				showEndGameGUI = false;
 				gameText.text = string.Empty;
@@ -183,10 +183,10 @@ public class GUIManager : MonoBehaviour
 	}
 
 	//For Blue Team statistics and turn logging.
-	private void BlueStatisticsWindow(int wid)
+	private void BlueStatisticsWindow(int windowID)
 	{
 		// Sent to the back so the notification window can draw over it.
-		GUI.BringWindowToBack(wid);
+		GUI.BringWindowToBack(windowID);
 		GUI.Label(new Rect(10, 20, 140, 40), "Total Moves: " + manager.blueTotalMoves);
 		GUI.Label(new Rect(10, 60, 140, 40), "Total Slides: " + manager.blueTotalSlides);
 		GUI.Label(new Rect(10, 100, 140, 40), "Total Skips: " + manager.blueTotalSkips);
@@ -209,9 +209,9 @@ public class GUIManager : MonoBehaviour
 	}
 	
 	//For Red Team statistics and turn logging.
-	private void RedStatisticsWindow(int wid)
+	private void RedStatisticsWindow(int windowID)
 	{
-		GUI.BringWindowToBack(wid);
+		GUI.BringWindowToBack(windowID);
 		GUI.Label(new Rect(10, 20, 120, 40), "Total Moves: " + manager.redTotalMoves);
 		GUI.Label(new Rect(10, 60, 120, 40), "Total Slides: " + manager.redTotalSlides);
 		GUI.Label(new Rect(10, 100, 120, 40), "Total Skips: " + manager.redTotalSkips);
@@ -231,10 +231,10 @@ public class GUIManager : MonoBehaviour
 	}
 	
 	//For the image notification display section.
-	private void ImageNotificationWindow(int nwid)
+	private void ImageNotificationWindow(int windowID)
 	{
 		// Keeps the notification above the statistics windows, which push themselves to the back.
-		GUI.FocusWindow(nwid);
+		GUI.FocusWindow(windowID);
 		GUI.color = inColor;
 		GUI.DrawTexture(new Rect(0, 0, 768, 256), imageNotificationTexture, ScaleMode.ScaleToFit);
 		// GUI.color is shared state; restoring it keeps later controls from being tinted.
@@ -303,25 +303,25 @@ public class GUIManager : MonoBehaviour
 				{
 					blueAverageList.Add(blueTurnTime);
 					blueTurnTime = 0;
-					float tempAverage = 0;
-					foreach(float temp in blueAverageList)
+					float totalTurnTime = 0;
+					foreach(float turnTime in blueAverageList)
 					{
-						tempAverage += temp;
+						totalTurnTime += turnTime;
 					}
 					// Count is at least 1 here because the turn was just added. Example: turns of
 					// 4.0 and 6.0 seconds give an average of 5.0.
-					blueAverage = tempAverage / blueAverageList.Count;
+					blueAverage = totalTurnTime / blueAverageList.Count;
 				}
 				else if(lastTeam == 1)
 				{
 					redAverageList.Add(redTurnTime);
 					redTurnTime = 0;
-					float tempAverage = 0;
-					foreach(float temp in redAverageList)
+					float totalTurnTime = 0;
+					foreach(float turnTime in redAverageList)
 					{
-						tempAverage += temp;
+						totalTurnTime += turnTime;
 					}
-					redAverage = tempAverage / redAverageList.Count;
+					redAverage = totalTurnTime / redAverageList.Count;
 				}
 				// Updated only after averaging, so each turn change is counted once.
 				lastTeam = manager.teamToMove;
